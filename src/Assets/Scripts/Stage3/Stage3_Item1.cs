@@ -1,0 +1,83 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+public class Stage3_Item1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+{
+    //動きが止まる判定
+    bool inMan1;
+    //動き
+    Vector3 startR;
+    RectTransform r;
+
+    //アイテムドラッグ
+    public void OnBeginDrag(PointerEventData e)
+    {
+        r = this.GetComponent<RectTransform>();
+        startR = r.localPosition;
+    }
+
+    public void OnDrag(PointerEventData e)
+    {
+        Vector3 pos = Input.mousePosition;
+        pos.z = 10f;
+        transform.position = Camera.main.ScreenToWorldPoint(pos);
+    }
+
+    //アイテムドロップ
+    public void OnEndDrag(PointerEventData e)
+    {
+        if (inMan1 == true)
+        {
+            Stage3Manager stage_manager;
+            stage_manager = GameObject.Find("StageManager").GetComponent<Stage3Manager>();
+            stage_manager.BookToMan1();
+            TagCheck();
+            Destroy(this.gameObject);
+        }
+        else
+        {
+            r.localPosition = startR;
+        }
+    }
+    //当たり判定
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.gameObject.tag == "man1")
+        {
+            inMan1 = true;
+        }
+    }
+
+    void OnTriggerExit2D(Collider2D other)
+    {
+        if (other.gameObject.tag == "man1")
+        {
+            inMan1 = false;
+        }
+    }
+
+    //どのスペース内のアイテムかチェック
+    void TagCheck()
+    {
+        ItemlistManager ui;
+        ui = GameObject.Find("UIManager").GetComponent<ItemlistManager>();
+
+        if (this.tag == "space1")
+        {
+            ui.SpaceUpdate("space1");
+        }
+        else if (this.tag == "space2")
+        {
+            ui.SpaceUpdate("space2");
+        }
+        else if (this.tag == "space3")
+        {
+            ui.SpaceUpdate("space3");
+        }
+        else if (this.tag == "space4")
+        {
+            ui.SpaceUpdate("space4");
+        }
+    }
+}

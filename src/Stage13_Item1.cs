@@ -1,0 +1,64 @@
+using System.Collections; using System.Collections.Generic; using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+public class Stage13_Item1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+{
+    private Vector3 startR;
+    private RectTransform r;
+    private bool inOkama;
+
+    public void OnBeginDrag(PointerEventData e)
+    {
+        r = GetComponent<RectTransform>();
+        startR = r.localPosition;
+    }
+
+    public void OnDrag(PointerEventData e)
+    {
+        Vector3 TouchPos = Input.mousePosition;
+        TouchPos.z = 10.0f;
+        transform.position = Camera.main.ScreenToWorldPoint(TouchPos);
+    }
+
+    public void OnEndDrag(PointerEventData e)
+    {
+        if(inOkama == true) {
+            Stage13Manager stageManager = GameObject.Find("StageManager").GetComponent<Stage13Manager>();
+            stageManager.FanToOkama();
+            r.localPosition = startR;
+        }else {
+            r.localPosition = startR;
+        }
+    }
+
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        if(other.gameObject.tag == "okama")
+        {
+            inOkama = true;
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        if(other.gameObject.tag == "okama")
+        {
+            inOkama = false;
+        }
+    }
+
+    private void TagCheck()
+    {
+        ItemlistManager itemlistManager = GameObject.Find("UIManager").GetComponent<ItemlistManager>();
+        if(gameObject.tag == "space1") {
+            itemlistManager.SpaceUpdate("space1");
+        }else if(gameObject.tag == "space2") {
+            itemlistManager.SpaceUpdate("space2");
+        }else if(gameObject.tag == "space3") {
+            itemlistManager.SpaceUpdate("space3");
+        }else if(gameObject.tag == "space4") {
+            itemlistManager.SpaceUpdate("space4");
+        }
+    }
+}

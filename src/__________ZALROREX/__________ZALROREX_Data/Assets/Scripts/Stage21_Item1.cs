@@ -1,0 +1,91 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class Stage21_Item1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+{
+    Vector3 startR;
+    RectTransform r;
+
+    private bool inHole;
+    private bool inEventPoint;
+
+    public void OnBeginDrag(PointerEventData e)
+    {
+        r = GetComponent<RectTransform>();
+        startR = r.localPosition;
+    }
+
+    public void OnDrag(PointerEventData e)
+    {
+        Vector3 mousePos = Input.mousePosition;
+        mousePos.z = 10f;//カメラの手前に出てる
+
+        transform.position = Camera.main.ScreenToWorldPoint(mousePos);
+    }
+
+    public void OnEndDrag(PointerEventData e)
+    {
+        if (inHole)
+        {
+            //ここに当たった時の挙動を入れる
+            Stage21Manager sm = GameObject.Find("StageManager").GetComponent<Stage21Manager>();
+            sm.ScoopToHole("hole");
+            r.localPosition = startR;
+        }else if(inEventPoint)
+        {
+            Stage21Manager sm = GameObject.Find("StageManager").GetComponent<Stage21Manager>();
+            sm.ScoopToHole("eventPoint");
+            r.localPosition = startR;
+        }
+        else
+        {
+            r.localPosition = startR;
+        }
+    }
+
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.gameObject.tag == "hole")
+        {
+            inHole = true;
+        }
+        else if (other.gameObject.tag == "eventPoint")
+        {
+            inEventPoint = true;
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        if (other.gameObject.tag == "hole")
+        {
+            inHole = false;
+        }
+        else if (other.gameObject.tag == "eventPoint")
+        {
+            inEventPoint = false;
+        }
+    }
+
+    void TagCheck()
+    {
+        ItemlistManager im = GameObject.Find("UIManager").GetComponent<ItemlistManager>();
+
+        if (tag == "space1")
+        {
+            im.SpaceUpdate("space1");
+        }
+        else if (tag == "space2")
+        {
+            im.SpaceUpdate("space2");
+        }
+        else if (tag == "space3")
+        {
+            im.SpaceUpdate("space3");
+        }
+        else if (tag == "space4")
+        {
+            im.SpaceUpdate("space4");
+        }
+    }
+}
