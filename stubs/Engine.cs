@@ -109,8 +109,14 @@ namespace UnityEngine
 
         internal static void LoadScene(string name) => pendingScene = name;
 
-        //the destroys asked for during a frame or a tap happen at its end
+        //at the end of a frame or a tap: the destroys asked for, then the Starts of scripts shown since
         public static void Flush()
+        {
+            FlushDestroys();
+            RunStarts();
+        }
+
+        static void FlushDestroys()
         {
             List<Object> list = destroying.ToList();
             destroying.Clear();
