@@ -85,9 +85,11 @@ public class StageTests
     }
 
     [Fact]
-    public void ItemsFillTheSlotsLeftToRightAndAUsedItemFreesItsSlot()
+    public void ItemDialogFillsTheSlotsLeftToRightAndAUsedItemFreesItsSlot()
     {
-        PlayStage(12, "TapRod1, OK, drag Item1 okama, wait 2, OK, TapShelf1, TapApple, OK, TapDress, OK");
+        var lines = PlayStage(12, "TapRod1, OK, drag Item1 okama, wait 2, OK, TapShelf1, TapApple, OK, TapDress, OK");
+        Play.InOrder(lines, "show dialogPanel", "image itemImage Item/m52_rod1_pop", "hide dialogPanel", "show Item1",
+            "show dialogPanel", "image itemImage Item/m54_hair_pop", "hide dialogPanel", "show Item2");
         //the rod stays after its use; the hair, the apple and the dress take the next slots
         Assert.Equal(new[] { "space1", "space2", "space3", "space4" }, new[] { "Item1", "Item2", "Item3", "Item4" }.Select(i => GameObject.Find(i).tag));
         Assert.Equal(136, GameObject.Find("Item4").transform.localPosition.x);
