@@ -28,7 +28,8 @@ namespace UnityEngine
         static string pendingScene;
 
         public static string activeScene { get; private set; }
-        public static IEnumerable<GameObject> sceneObjects => objects.Where(o => !o.destroyed);
+        //a destroyed object leaves the list
+        public static IEnumerable<GameObject> sceneObjects => objects;
 
         //a new launch: nothing loaded, time at zero
         public static void Reset()
@@ -49,7 +50,7 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) => objects.Add(go);
 
-        internal static GameObject Find(string name) => objects.FirstOrDefault(o => o.name == name && !o.destroyed && o.activeInHierarchy);
+        internal static GameObject Find(string name) => objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 
         internal static void Added(Component c)
         {
