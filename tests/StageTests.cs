@@ -67,6 +67,7 @@ public class StageTests
     [InlineData(21, "TapHole5_L, wait 5", "go9, PICTURE30")]
     [InlineData(22, "TapMark, wait 4", "go1")]
     [InlineData(23, "TapTrashbox1, TapGun, OK, wait 3", "go4")]
+    [InlineData(23, "TapEventPoint, wait 6, TapKabu2, wait 6", "go1, PICTURE32")]
     public void OutRoute(int stage, string route, string results) => Expect(PlayStage(stage, route), results);
 
     [Fact]
