@@ -75,10 +75,10 @@ public static class Host
         foreach (IDragHandler h in item.GetComponents<IDragHandler>()) h.OnDrag(e);
         if (targetTag != null)
         {
-            GameObject target = new GameObject(targetTag) { tag = targetTag };
-            Collider2D other = target.AddComponent<Collider2D>();
+            //the scene's drop target of that tag, made at its first drop and kept, as a scene's object is
+            GameObject target = Engine.sceneObjects.FirstOrDefault(o => o.tag == targetTag) ?? new GameObject(targetTag) { tag = targetTag };
+            Collider2D other = target.GetComponent<Collider2D>() ?? target.AddComponent<Collider2D>();
             foreach (MonoBehaviour m in item.GetComponents<MonoBehaviour>()) Engine.Call(m, "OnTriggerEnter2D", other);
-            UnityEngine.Object.Destroy(target);
         }
         foreach (IEndDragHandler h in item.GetComponents<IEndDragHandler>()) h.OnEndDrag(e);
     }

@@ -123,7 +123,12 @@ namespace UnityEngine
             destroying.Clear();
             foreach (Object obj in list)
             {
-                if (obj is GameObject go) Kill(go);
+                if (obj is GameObject go)
+                {
+                    //a shown object leaves the screen, as SetActive(false) would say
+                    if (go && go.activeInHierarchy) Print("hide " + go.path);
+                    Kill(go);
+                }
                 else if (obj is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); }
             }
         }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 //the engine is static state: one test at a time
@@ -24,8 +25,11 @@ static class Play
         Host.Start(save, screen);
         foreach (string step in route.Split(',').Select(s => s.Trim()).Where(s => s != ""))
             Host.Command(step == "OK" ? "tap TapOKbtn" : step.StartsWith("Tap") ? "tap " + step : step);
-        return screen.ToString().Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+        return Screen();
     }
+
+    //the screen lines so far
+    public static List<string> Screen() => Engine.Output.ToString().Split('\n').Select(l => l.TrimEnd('\r')).ToList();
 
     //lines in this order, others between them allowed
     public static void InOrder(List<string> lines, params string[] expected)

@@ -96,7 +96,8 @@ public class StageTests
         Assert.Equal(136, GameObject.Find("Item4").transform.localPosition.x);
         Host.Command("wait 1");
         Host.Command("tap TapOKbtn");
-        //the three make the dress set, which takes the first slot they freed
+        //the three make the dress set, which takes the first slot they freed; the used items leave the screen
+        Play.InOrder(Play.Screen(), "image itemImage Item/m130_dressSet_pop", "hide Item2", "hide Item3", "hide Item4", "show Item5");
         Assert.Equal("space2", GameObject.Find("Item5").tag);
         Assert.Equal(-136, GameObject.Find("Item5").transform.localPosition.x);
         Assert.Null(GameObject.Find("Item2"));
