@@ -71,6 +71,15 @@ public class StageTests
     public void OutRoute(int stage, string route, string results) => Expect(PlayStage(stage, route), results);
 
     [Fact]
+    public void StageSixLeftTableBeforeTheBananasLeavesTheOutRouteAlone()
+    {
+        var lines = PlayStage(6, "TapTable1_L, TapTable1_R, wait 5");
+        Expect(lines, "go3");
+        //nothing brings the boss back at the table's 1 s mark
+        Assert.DoesNotContain("show boss2", lines);
+    }
+
+    [Fact]
     public void StageEightDressesTheBossInTheRegent()
     {
         var lines = PlayStage(8, "tap NumberCheck 1, OK, drag Item1 boss2");

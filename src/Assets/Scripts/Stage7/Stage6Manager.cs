@@ -164,8 +164,8 @@ public class Stage6Manager : MonoBehaviour
             boss2.SetActive(false);
             boss13.SetActive(true);
             boss13.transform.localPosition = new Vector3(279f, -14f, 0);
-        }
             Invoke("TapTable1_L_2", 1f);
+        }
     }
 
     void TapTable1_L_2()
