@@ -22,6 +22,7 @@ public class AudioManager : MonoBehaviour
         if(instance != null)
         {
             Destroy(this.gameObject);
+            return;
         }
         else if(instance == null)
         {
