@@ -60,24 +60,24 @@ public class Stage5_Item1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
     //どのスペース内のアイテムかチェック
     void TagCheck()
     {
-        ItemlistManager ui;
-        ui = GameObject.Find("UIManager").GetComponent<ItemlistManager>();
+        ItemlistManager itemlistManager;
+        itemlistManager = GameObject.Find("UIManager").GetComponent<ItemlistManager>();
 
         if (this.tag == "space1")
         {
-            ui.SpaceUpdate("space1");
+            itemlistManager.SpaceUpdate("space1");
         }
         else if (this.tag == "space2")
         {
-            ui.SpaceUpdate("space2");
+            itemlistManager.SpaceUpdate("space2");
         }
         else if (this.tag == "space3")
         {
-            ui.SpaceUpdate("space3");
+            itemlistManager.SpaceUpdate("space3");
         }
         else if (this.tag == "space4")
         {
-            ui.SpaceUpdate("space4");
+            itemlistManager.SpaceUpdate("space4");
         }
     }
 }
