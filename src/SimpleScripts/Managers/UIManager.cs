@@ -122,13 +122,13 @@ public class UIManager : MonoBehaviour
         switch(view)
         {
             //画面1の状態
-            case 1:
+            case view1:
                 rightBtn.SetActive(true);
                 leftBtn.SetActive(false);
                 break;
 
             //画面2の状態
-            case 2:
+            case view2:
                 rightBtn.SetActive(false);
                 leftBtn.SetActive(true);
                 break;
