@@ -241,8 +241,6 @@ public class Stage11Manager : MonoBehaviour
         jimi1.SetActive(false);
         boss30.SetActive(true);
         jimi2.SetActive(true);
-        AudioManager.instance.ChangeBGM("no");
-        AudioManager.instance.SoundSE("band");
         Invoke("SetAudience", 1.0f);
         if (AudioManager.pause == false)
         {

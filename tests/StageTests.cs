@@ -80,6 +80,19 @@ public class StageTests
     }
 
     [Fact]
+    public void StageElevenDrumPlaysTheBandOnceAndNoMusicWhileTheSoundIsOff()
+    {
+        const string route = "TapSelectNo 11, wait 2, TapTrash_R, TapStick, OK, drag Item1 drum, wait 8";
+        var lines = Play.Run(Play.NewSave("FirstOpen 1"), "TapStartBtn, wait 1, " + route);
+        Assert.Single(lines, "bgm BGM_no");
+        Assert.Single(lines, "se band");
+
+        lines = Play.Run(Play.NewSave("FirstOpen 1"), "TapStartBtn, wait 1, TapSoundBtn, " + route);
+        Expect(lines, "cl6, CLEAR 11");
+        Assert.DoesNotContain("bgm BGM_no", lines);
+    }
+
+    [Fact]
     public void StageEightDressesTheBossInTheRegent()
     {
         var lines = PlayStage(8, "tap NumberCheck 1, OK, drag Item1 boss2");

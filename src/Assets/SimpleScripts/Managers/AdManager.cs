@@ -19,6 +19,7 @@ public class AdManager : MonoBehaviour
         if(instance != null)
         {
             Destroy(this.gameObject);
+            return;
         }
         else if(instance == null)
         {
