@@ -82,12 +82,12 @@ public class StageTests
     [Fact]
     public void StageElevenDrumPlaysTheBandOnceAndNoMusicWhileTheSoundIsOff()
     {
-        const string route = "TapSelectNo 11, wait 2, TapTrash_R, TapStick, OK, drag Item1 drum, wait 8";
-        var lines = Play.Run(Play.NewSave("FirstOpen 1"), "TapStartBtn, wait 1, " + route);
+        const string drum = "TapTrash_R, TapStick, OK, drag Item1 drum, wait 8";
+        var lines = PlayStage(11, drum);
         Assert.Single(lines, "bgm BGM_no");
         Assert.Single(lines, "se band");
 
-        lines = Play.Run(Play.NewSave("FirstOpen 1"), "TapStartBtn, wait 1, TapSoundBtn, " + route);
+        lines = Play.Run(Play.NewSave("FirstOpen 1"), "TapStartBtn, wait 1, TapSoundBtn, TapSelectNo 11, wait 2, " + drum);
         Expect(lines, "cl6, CLEAR 11");
         Assert.DoesNotContain("bgm BGM_no", lines);
     }
